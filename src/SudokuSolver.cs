@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Query;
+using System.Linq;
 
 namespace LINQConsoleApplication1
 {
@@ -22,7 +22,7 @@ namespace LINQConsoleApplication1
             int i = 0;
             // The counter adds a newline after every size-th number and a space otherwise. For 81
             // cells, size is 9.
-            return sudoku.Fold("", (r, n) => r + n + ((++i % size == 0) ? "\n" : " "));
+            return sudoku.Aggregate("", (r, n) => r + n + ((++i % size == 0) ? "\n" : " "));
         }
 
 
@@ -71,7 +71,7 @@ namespace LINQConsoleApplication1
             // puzzle.
             sudoku = this._solved_sudoku;
             //randomize
-            foreach (int i in Sequence.Range(0, size * size).OrderBy(n => _random.Next()))
+            foreach (int i in Enumerable.Range(0, size * size).OrderBy(n => _random.Next()))
             {
                 this._isRondomized = false;
                 this._isFindOneSolution = false;
@@ -122,7 +122,7 @@ namespace LINQConsoleApplication1
                 return true;
             }
 
-            var candidateNum = Sequence.Range(1, _size);
+            var candidateNum = Enumerable.Range(1, _size);
             //randomize
             if (_isRondomized == true)
             {
