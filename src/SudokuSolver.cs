@@ -9,7 +9,7 @@ namespace LINQConsoleApplication1
         private Random _random = new Random();
         private int _size;
         private int _RegionSize;
-        private bool _isRondomized;
+        private bool _isRandomized;
         private bool _isFindOneSolution;
 
         private int _solutionFound;
@@ -31,7 +31,7 @@ namespace LINQConsoleApplication1
             this._size = (int)Math.Sqrt(sudoku.Length);
             this._RegionSize = (int)Math.Sqrt(this._size);
             //Setup
-            this._isRondomized = false;
+            this._isRandomized = false;
             this._isFindOneSolution = true;
             //Go
             this._solutionFound = 0;
@@ -56,7 +56,7 @@ namespace LINQConsoleApplication1
             this._size = size;
             this._RegionSize = (int)Math.Sqrt(this._size);
             //Setup
-            this._isRondomized = true;
+            this._isRandomized = true;
             this._isFindOneSolution = true;
 
             //Go
@@ -73,7 +73,7 @@ namespace LINQConsoleApplication1
             //randomize
             foreach (int i in Enumerable.Range(0, size * size).OrderBy(n => _random.Next()))
             {
-                this._isRondomized = false;
+                this._isRandomized = false;
                 this._isFindOneSolution = false;
                 //Go
                 this._solutionFound = 0;
@@ -124,7 +124,7 @@ namespace LINQConsoleApplication1
 
             var candidateNum = Enumerable.Range(1, _size);
             //randomize
-            if (_isRondomized == true)
+            if (_isRandomized == true)
             {
                 // A shuffled candidate order makes each generated full grid random.
                 candidateNum = candidateNum.OrderBy(n => _random.Next());
