@@ -138,7 +138,7 @@ namespace LINQConsoleApplication1
                 var conflictNum = (from cell in tuples where cell.Row == emptyCell.Row || cell.Col == emptyCell.Col || cell.Region == emptyCell.Region select cell.Num);
                 var possibleNum = candidateNum.Except(conflictNum);
 
-                //if possibleNum is empty, meats there is no solution for this sudoku
+                //if possibleNum is empty, means there is no solution for this sudoku
                 if (possibleNum.ToArray().Length == 0)
                     return false;
 
